@@ -31,6 +31,11 @@ namespace UnityEngine {
 
 		/// <summary>Forgets every object, preference, input, prefab and timer (a fresh start).</summary>
 		public static void Reset (int seed = 1) {
+			// forgotten objects count as gone (a cached Singleton instance must not outlive them)
+			foreach (GameObject go in Objects) {
+				foreach (Component c in go.components) c.destroyed = true;
+				go.destroyed = true;
+			}
 			Objects.Clear(); toDestroy.Clear(); prefabs.Clear(); overlaps.Clear(); Log.Clear();
 			building = 0; pendingLevel = null; pressed = null; LoadedLevel = null;
 			PlayerPrefs.DeleteAll();
