@@ -72,6 +72,7 @@ namespace Example {
 			}
 			ui.DetailParts = new GameObject[2];
 			ui.LockObj = new GameObject[2];
+			MainGameWindows(ui);
 			foreach (GameObject w in ui.UIWindow) w.SetActive(false);
 
 			PrefabCharacter(Obj("Character")).transform.position = new Vector3(320, 500, 0);

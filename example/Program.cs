@@ -25,6 +25,16 @@ namespace Example {
 
 		static float F (string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		/// <summary>Sets a preference: text or a float stays so (dates, seconds); else an int, a float or text, as it parses.</summary>
+		static void Pref (string key, string text) {
+			object old = PlayerPrefs.All.FirstOrDefault(kv => kv.Key == key).Value;
+			int i;
+			float f;
+			if (!(old is string) && !(old is float) && int.TryParse(text, out i)) PlayerPrefs.SetInt(key, i);
+			else if (!(old is string) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) PlayerPrefs.SetFloat(key, f);
+			else PlayerPrefs.SetString(key, text);
+		}
+
 		/// <summary>Carries out one command line; false when it is not known.</summary>
 		public static bool Command (string[] w) {
 			switch (w[0]) {
@@ -70,8 +80,7 @@ namespace Example {
 				Host.Frame();
 				return true;
 			case "pref":
-				int i2;
-				if (int.TryParse(w[2], out i2)) PlayerPrefs.SetInt(w[1], i2); else PlayerPrefs.SetString(w[1], string.Join(" ", w.Skip(2)));
+				Pref(w[1], string.Join(" ", w.Skip(2)));
 				return true;
 			case "prefs":
 				foreach (var kv in PlayerPrefs.All.OrderBy(k => k.Key)) Console.WriteLine(kv.Key + " = " + kv.Value);
