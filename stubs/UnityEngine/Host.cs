@@ -31,6 +31,11 @@ namespace UnityEngine {
 
 		/// <summary>Forgets every object, preference, input, prefab and timer (a fresh start).</summary>
 		public static void Reset (int seed = 1) {
+			// forgotten objects count as destroyed, so references kept in statics compare equal to null
+			foreach (GameObject go in Objects) {
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			Objects.Clear(); toDestroy.Clear(); prefabs.Clear(); overlaps.Clear(); Log.Clear();
 			building = 0; pendingLevel = null; pressed = null; LoadedLevel = null;
 			PlayerPrefs.DeleteAll();
@@ -109,7 +114,7 @@ namespace UnityEngine {
 			Triggers();
 			Mouse();
 			foreach (MonoBehaviour mb in Behaviours()) {
-				if (!mb.started && mb.awoken && mb.enabled) {
+				if (!mb.started && mb.awoken && mb.enabled && !Doomed(mb)) {
 					mb.started = true;
 					object r = Message(mb, "Start", null);
 					if (r is IEnumerator) mb.StartCoroutine((IEnumerator)r);
@@ -137,6 +142,14 @@ namespace UnityEngine {
 			Objects.RemoveAll(g => g.destroyed);
 			Input.Clear();
 			Time.Advance();
+		}
+
+		// marked for destruction before it started (e.g. in Awake): it gets no Start and so no Update
+		static bool Doomed (MonoBehaviour mb) {
+			for (Transform t = mb.transform; t != null; t = t.parent) {
+				if (toDestroy.Contains(t.gameObject)) return true;
+			}
+			return toDestroy.Contains(mb);
 		}
 
 		static List<MonoBehaviour> Behaviours () {
