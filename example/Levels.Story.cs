@@ -1,5 +1,5 @@
 // Levels of the story: Oitach (backstory), endingMiddle (week 2 and 3 captions), Ending with its
-// credits (Endroll), and Test, the level of the TestMy/TestEnemy prototypes.
+// credits (Endroll), and Test, the level of the TestMy/TestEnemy prototypes and the blinking pakupaku.
 using UnityEngine;
 
 namespace Example {
@@ -11,13 +11,11 @@ namespace Example {
 
 		static void Level_endingmiddle () {
 			endingMiddle em = Obj("endingMiddle", typeof(endingMiddle), typeof(AudioSource)).GetComponent<endingMiddle>();
-			// Four voices a set (placeholders filled below); the characters start hidden, each with a
-			// flapping mouth (pakupaku) that runs once its character is shown.
+			// Four voices a set (placeholders filled below); the characters start hidden.
 			Set(em, "round1Sound", new AudioClip[4]);
 			Set(em, "round2Sound", new AudioClip[4]);
 			foreach (string id in new[] { "014", "015", "016" }) {
 				GameObject ch = Obj("char" + id);
-				Child(ch, "mouth", typeof(pakupaku));
 				ch.SetActive(false);
 				Set(em, "char" + id, ch);
 			}
@@ -42,6 +40,7 @@ namespace Example {
 			GameObject enemy = Size(Obj("TestEnemy", typeof(TestEnemy)), 100, 100);
 			enemy.transform.position = new Vector3(300, 600, 0);
 			enemy.GetComponent<TestEnemy>().player = my;
+			Obj("pakupaku", typeof(pakupaku));
 			FillAll();
 		}
 	}

@@ -125,18 +125,19 @@ namespace Game.Tests {
 
 		[Fact]
 		public void PakupakuBlinksTwentyTimesThenRests () {
-			Play.Level("endingMiddle", "Lv", 6, "CharacterID", "016");
-			Renderer mouth = GameObject.Find("char016/mouth").renderer;
+			Play.Level("Test");
+			Renderer sprite = GameObject.Find("pakupaku").renderer;
+			// Start made the first flip; 19 more follow every 0.2 s, then it rests shown for 1 s
 			List<float> flips = new List<float>();
-			bool was = mouth.enabled;
-			while (flips.Count < 21 && Time.timeSinceLevelLoad < 8f) {
+			bool was = sprite.enabled;
+			while (flips.Count < 20 && Time.timeSinceLevelLoad < 8f) {
 				Host.Frame();
-				if (mouth.enabled != was) { was = mouth.enabled; flips.Add(Time.time); }
+				if (sprite.enabled != was) { was = sprite.enabled; flips.Add(Time.time); }
 			}
-			Assert.Equal(21, flips.Count);
-			for (int i = 1; i < 20; i++) Assert.InRange(flips[i] - flips[i - 1], 0.16f, 0.24f);
-			Assert.False(mouth.enabled);
-			Assert.InRange(flips[20] - flips[19], 1.16f, 1.24f);
+			Assert.Equal(20, flips.Count);
+			for (int i = 1; i < 19; i++) Assert.InRange(flips[i] - flips[i - 1], 0.16f, 0.24f);
+			Assert.InRange(flips[19] - flips[18], 1.16f, 1.24f);
+			Assert.False(sprite.enabled);
 		}
 
 		[Fact]
