@@ -93,10 +93,9 @@ namespace Example {
 
 		/// <summary>The Character: walk and attack clips, a sound for the attack, the child "attack" that meets enemies.</summary>
 		static GameObject PrefabCharacter (GameObject go) {
-			go.AddComponent<tk2dSprite>().spriteName = "chara";
+			go.AddComponent<tk2dSprite>();
 			Animator(go, Clip("walk", 4, null, true), Clip("attack", 4, "endpoint"));
 			go.AddComponent<AudioSource>().clip = new AudioClip("attack", 0.5f);
-			go.renderer.size = new Vector3(100, 100, 1);
 			Character chara = go.AddComponent<Character>();
 			chara.attacpoint = Size(Child(go, "attack", typeof(EventDelegater)), 60, 60);
 			return go;
@@ -108,13 +107,13 @@ namespace Example {
 			Size(go, 60, 60).collider.enabled = false;
 			Enemy enemy = go.AddComponent<Enemy>();
 			enemy.img = Child(go, "img", typeof(tk2dSprite));
-			Animator(enemy.img, Clip("walk", 4, null, true), Clip("death", 5, "endpoint"));
+			Animator(enemy.img, Clip("death", 5, "endpoint"));
 		}
 
 		/// <summary>A fever bubble: tappable once FeverController has grown it.</summary>
 		static void PrefabFeverEnemy (GameObject go, string type) {
 			go.tag = "FeverEnemyType" + type;
-			go.AddComponent<tk2dSprite>().spriteName = "fever_sister" + type;
+			go.AddComponent<tk2dSprite>();
 			Size(go, 100, 100).collider.enabled = false;
 			go.AddComponent<FeverEnemy>();
 		}
