@@ -47,7 +47,7 @@ namespace Game.Tests {
 			sm.PlaySE("op_narration1");
 			Play.Wait(1f); // 2 s after the first start: still playing, since it restarted
 			Assert.True(sm.IsPlaySE("op_narration1"));
-			Assert.Single(sources.Where(s => s.clip != null && s.clip.name == "op_narration1"));
+			Assert.Single(sources, s => s.clip != null && s.clip.name == "op_narration1");
 
 			for (int i = 2; i <= 5; i++) sm.PlaySE("op_narration" + i);
 			sm.PlaySE("op_narration6");
