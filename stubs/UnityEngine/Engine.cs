@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
+	public enum RuntimePlatform { Android, IPhonePlayer }
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.Android;
@@ -65,7 +65,7 @@ namespace UnityEngine {
 		public TouchPhase phase;
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 
 	// Host が1フレーム分の入力を置く
 	public static class Input {

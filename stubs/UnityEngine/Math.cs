@@ -88,7 +88,6 @@ namespace UnityEngine {
 		public Color (float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public override string ToString () { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
@@ -118,8 +117,6 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
 		public static float Abs (float f) { return Math.Abs(f); }
-		public static float Min (float a, float b) { return Math.Min(a, b); }
-		public static float Max (float a, float b) { return Math.Max(a, b); }
 		public static float Clamp01 (float t) { return t < 0 ? 0 : (t > 1 ? 1 : t); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}

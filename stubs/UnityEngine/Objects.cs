@@ -208,7 +208,7 @@ namespace UnityEngine {
 		public void Pause () { endTime = -1f; }
 	}
 
-	public enum WrapMode { Once, Loop, PingPong, Default, ClampForever }
+	public enum WrapMode { Once, Loop }
 
 	// レガシーアニメーション: 再生中のクリップ名だけを持つ
 	public class Animation : Behaviour {
