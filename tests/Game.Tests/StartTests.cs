@@ -22,6 +22,7 @@ namespace Game.Tests {
 		public void Boot_MeasuresTheDisplayOnceAndRoutes () {
 			// a phone: 720x1280 px at 320 dpi, a 4.6 inch diagonal
 			Levels.Start("Boot", false);
+			Host.Frame();
 			Assert.Equal(320, PlayerPrefs.GetInt("Dpi"));
 			Assert.Equal(0.5f, PlayerPrefs.GetFloat("DpiRatio"));
 			Assert.Equal("Mobile", PlayerPrefs.GetString("Device"));
@@ -56,6 +57,7 @@ namespace Game.Tests {
 		[Fact]
 		public void Boot_RegistersForPush () {
 			Levels.Start("Boot", false);
+			Host.Frame();
 			ANDROIDPushNotificationObject push = Find<ANDROIDPushNotificationObject>();
 			Assert.Equal("com.example.busuikusei", push.packageName);
 			Assert.Equal("YOUR_GCM_SENDER_ID", push.senderId);
