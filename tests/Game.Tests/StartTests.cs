@@ -115,8 +115,11 @@ namespace Game.Tests {
 			WebViewObject header = GameObject.Find("webViewObjectHeader").GetComponent<WebViewObject>();
 			Assert.True(header.visible);
 			Assert.Equal(new[] { 0, 0, 0, 860 }, new[] { header.left, header.top, header.right, header.bottom });
-			Assert.True(GameObject.Find("webViewObjectAdView").GetComponent<WebViewObject>().visible);
+			WebViewObject window = GameObject.Find("webViewObjectAdView").GetComponent<WebViewObject>();
+			Assert.True(window.visible);
 			Assert.Equal(new Vector3(356, 480, -12), GameObject.Find("AdWindow").transform.position);
+			// placed over the 560x700 window's bounds, from each screen edge
+			Assert.Equal(new[] { 76, 130, 4, 130 }, new[] { window.left, window.top, window.right, window.bottom });
 
 			// the partner app installed: no ad window
 			InstallCheckPlugin.Installed.Add("com.example.partner");
