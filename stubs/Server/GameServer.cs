@@ -147,7 +147,7 @@ namespace Stubs {
 			return Response("404 Not Found", "text/plain; charset=utf-8", "not found");
 		}
 
-		/// <summary>The share text, made from the form: "Character 003 says hello, fortune 2 #busuikusei".</summary>
+		/// <summary>The share text, made from the form: "Character 003 says hello, fortune 2 #game".</summary>
 		public static string ShareText(Dictionary<string, string> form) {
 			List<string> words = new List<string>();
 			string value;
@@ -157,7 +157,7 @@ namespace Stubs {
 				words.Add("fortune " + value);
 			if (words.Count == 0)
 				words.Add("Hello");
-			return string.Join(", ", words) + " #busuikusei";
+			return string.Join(", ", words) + " #game";
 		}
 
 		static string FormText(Dictionary<string, string> form) {

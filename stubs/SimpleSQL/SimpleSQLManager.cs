@@ -18,7 +18,7 @@ namespace SimpleSQL {
 	/// system temp folder unless the host sets another before the first call).
 	/// </summary>
 	public class SimpleSQLManager : MonoBehaviour {
-		public string databaseFile = Path.Combine(Path.GetTempPath(), "busuikusei.db");
+		public string databaseFile = Path.Combine(Path.GetTempPath(), "game.db");
 
 		SQLiteConnection connection;
 

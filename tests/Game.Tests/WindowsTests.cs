@@ -232,7 +232,7 @@ namespace Game.Tests {
 			Play.Wait(0.1f);
 			Assert.True(data.TwitterBonus);
 			Assert.Equal(Today, PlayerPrefs.GetString("TwitterBonusNext"));
-			Assert.Equal("https://twitter.com/intent/tweet?&text=Character+003+says+hello+%23busuikusei", Application.openedURLs.Single());
+			Assert.Equal("https://twitter.com/intent/tweet?&text=Character+003+says+hello+%23game", Application.openedURLs.Single());
 			Dictionary<string, string> form = Example.Levels.Server.ShareForms.Last();
 			Assert.Equal("0", form["com"]);
 			Assert.Equal("003", form["CharacterID"]);
@@ -251,13 +251,13 @@ namespace Game.Tests {
 			Play.Tap("TwitterBtn", "sendTwitter", "uranai");
 			Play.Wait(0.1f);
 			Assert.Equal(ram.ToString(), Example.Levels.Server.ShareForms.Last()["uranai"]);
-			Assert.EndsWith("fortune+" + ram + "+%23busuikusei", Application.openedURLs.Last());
+			Assert.EndsWith("fortune+" + ram + "+%23game", Application.openedURLs.Last());
 			Play.Tap("UranaiTwitter", "sendTwitter", "uranai");
 			Play.Wait(0.1f);
 			form = Example.Levels.Server.ShareForms.Last();
 			Assert.Equal("1", form["com"]);
 			Assert.Equal(ram.ToString(), form["uranai"]);
-			Assert.Equal("https://twitter.com/intent/tweet?&text=fortune+" + ram + "+%23busuikusei", Application.openedURLs.Last());
+			Assert.Equal("https://twitter.com/intent/tweet?&text=fortune+" + ram + "+%23game", Application.openedURLs.Last());
 			Assert.Contains(Example.Levels.Server.Requests, r => r.Contains("api.example/busuikusei/twitter/str_android.php"));
 		}
 
