@@ -7,11 +7,6 @@ using Xunit;
 
 namespace Game.Tests {
 	public class MainGameTests {
-		/// <summary>MainGame with today's fortune already seen, so it does not leave for Uranai.</summary>
-		static void Start (params object[] prefs) {
-			Play.Level("MainGame", new object[] { "BonusNext", DateTime.Now.ToString("yyyyMMdd") }.Concat(prefs).ToArray());
-			Play.Wait(0.1f);
-		}
 		static DataManager Data { get { return GameObject.Find("DataManager").GetComponent<DataManager>(); } }
 		static UIController UI { get { return GameObject.Find("UIController").GetComponent<UIController>(); } }
 		static GameObject[] Enemies () {
@@ -20,30 +15,17 @@ namespace Game.Tests {
 		static GameObject[] Bubbles (string type = null) {
 			return Host.All().Where(g => g.tag.StartsWith("FeverEnemyType" + type) && g.activeInHierarchy).ToArray();
 		}
-		static void Click (Vector3 p) {
-			Input.SetMouse(p.x, p.y, true, true);
-			Host.Frame();
-			Input.SetMouse(p.x, p.y, false, false);
-			Host.Frame();
-		}
-		/// <summary>Waits (up to the limit) until the condition holds.</summary>
-		static bool Until (Func<bool> done, float limit = 30f) {
-			for (float t = 0; t < limit; t += Time.deltaTime) {
-				if (done()) return true;
-				Host.Frame();
-			}
-			return done();
-		}
+		static void Click (Vector3 p) { Play.Do($"click {p.x} {p.y}"); }
 		/// <summary>The evolution show up to its result panel (the close button's collider on).</summary>
 		static ChangeController Show () {
 			ChangeController change = GameObject.Find("Change").GetComponent<ChangeController>();
-			Assert.True(Until(() => change.ChangeResultparts[1].collider.enabled));
+			Assert.True(Play.Until(() => change.ChangeResultparts[1].collider.enabled));
 			return change;
 		}
 
 		[Fact]
 		public void Play_TouchWalksInsideTheFieldEnemiesFleeAndContactKills () {
-			Start();
+			Play.MainGame();
 			GameObject chara = GameObject.Find("Character");
 			GameObject[] enemies = Enemies();
 			Assert.Equal(9, enemies.Length);
@@ -55,13 +37,13 @@ namespace Game.Tests {
 			// a touch beyond the top right corner: it walks there, facing right, and stops at the edge
 			Input.SetTouch(639, 959);
 			Host.Frame();
-			Assert.True(Until(() => chara.transform.position.x == 560f && chara.transform.position.y == 750f, 10f));
+			Assert.True(Play.Until(() => chara.transform.position.x == 560f && chara.transform.position.y == 750f, 10f));
 			Assert.True(chara.transform.localScale.x < 0);
 
 			// chase the nearest enemy until one is caught
 			bool fled = false;
 			GameObject victim = null;
-			Assert.True(Until(() => {
+			Assert.True(Play.Until(() => {
 				if (Time.frameCount % 10 == 0) {
 					Vector3 p = Enemies().OrderBy(e => Vector3.Distance(e.transform.position, chara.transform.position)).First().transform.position;
 					Input.SetTouch(p.x, p.y);
@@ -88,7 +70,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void Evolution_ShowNewCharacterLinesAndCloseBackToPlay () {
-			Start("Exp", 6);
+			Play.MainGame("Exp", 6);
 			GameObject old = GameObject.Find("Character");
 			Vector3 at = old.transform.position;
 			Data.ExpAdd(0, 0, false);
@@ -139,7 +121,7 @@ namespace Game.Tests {
 			object[][] prefs = { new object[] { "Lv", 2, "Exp", 7 }, new object[] { "Lv", 2, "Exp", 7, "Oitati", 1 },
 				new object[] { "Lv", 5, "Exp", 19 }, new object[] { "Lv", 10, "Exp", 49 } };
 			for (int i = 0; i < levels.Length; i++) {
-				Start(prefs[i]);
+				Play.MainGame(prefs[i]);
 				Data.ExpAdd(1, 0, false);
 				Show();
 				Play.Tap("Change", "ChangeCloseBtn");
@@ -148,15 +130,15 @@ namespace Game.Tests {
 			}
 
 			// the last level: the Ending loads under the black, without the result panel
-			Start("Lv", 13, "Exp", 79);
+			Play.MainGame("Lv", 13, "Exp", 79);
 			Data.ExpAdd(0, 0, false);
-			Assert.True(Until(() => Host.LoadedLevel == "Ending"));
+			Assert.True(Play.Until(() => Host.LoadedLevel == "Ending"));
 			Assert.False(Play.Logged("change_hand_up"));
 		}
 
 		[Fact]
 		public void Fever_IntroBubblesByTypeTapsScoreResultAndClose () {
-			Start("Lv", 9);
+			Play.MainGame("Lv", 9);
 			GameObject chara = GameObject.Find("Character");
 			Play.Tap("UIController", "UIBtnPush", "Fever");
 			FeverController fever = GameObject.Find("Fever").GetComponent<FeverController>();
@@ -172,7 +154,7 @@ namespace Game.Tests {
 			Play.Wait(6f);
 			Assert.Equal(30f, fever.CountTimer);
 			Assert.Empty(Bubbles());
-			Assert.True(Until(() => Bubbles().Length > 0, 3f));
+			Assert.True(Play.Until(() => Bubbles().Length > 0, 3f));
 			Assert.Equal("FeverEnemy001", Bubbles().Single().name);
 			// spawning keeps the types level and stops at EnemyFeverMaxNum less two
 			Play.Wait(5f);
@@ -197,7 +179,7 @@ namespace Game.Tests {
 			Assert.All(tapped, b => Assert.True(b == null));
 
 			// at zero: the result, counts and scores in three digits, the total in four
-			Assert.True(Until(() => fever.FeverCloseBtn.collider.enabled, 40f));
+			Assert.True(Play.Until(() => fever.FeverCloseBtn.collider.enabled, 40f));
 			Assert.Equal(0f, fever.CountTimer);
 			Assert.Empty(Bubbles());
 			Func<tk2dSprite[], string> digits = s => string.Join(" ", s.Select(x => x.spriteName));
@@ -224,7 +206,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void DataManager_KillExpShareBonusUntilAFeverStarts () {
-			Start();
+			Play.MainGame();
 			Data.ExpAdd(1, 0, false);
 			Assert.Equal(1, PlayerPrefs.GetInt("Exp"));
 			Assert.Equal(1, PlayerPrefs.GetInt("EatEnemy002"));
@@ -241,18 +223,18 @@ namespace Game.Tests {
 
 		[Fact]
 		public void DataManager_LastLevelIdByTheTypeEatenMost_NoEvolutionBeyond () {
-			Start("Lv", 13, "Exp", 79, "EatEnemy001", 3, "EatEnemy002", 5, "EatEnemy003", 5);
+			Play.MainGame("Lv", 13, "Exp", 79, "EatEnemy001", 3, "EatEnemy002", 5, "EatEnemy003", 5);
 			Data.ExpAdd(0, 0, false);
 			Assert.Equal(14, PlayerPrefs.GetInt("Lv"));
 			Assert.Equal("015", PlayerPrefs.GetString("CharacterID"));
 			Assert.Equal(1, PlayerPrefs.GetInt("EvolutionType15"));
 			Assert.Equal(1, PlayerPrefs.GetInt("EndingStat"));
 
-			Start("Lv", 13, "Exp", 79, "EatEnemy003", 9);
+			Play.MainGame("Lv", 13, "Exp", 79, "EatEnemy003", 9);
 			Data.ExpAdd(0, 0, false);
 			Assert.Equal("016", PlayerPrefs.GetString("CharacterID"));
 
-			Start("Lv", 14, "Exp", 500, "CharacterID", "016");
+			Play.MainGame("Lv", 14, "Exp", 500, "CharacterID", "016");
 			Data.ExpAdd(0, 0, false);
 			Assert.Equal(14, PlayerPrefs.GetInt("Lv"));
 			Assert.True(GameObject.Find("Change") == null);
@@ -260,7 +242,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void DataManager_FeverExpMultiplierByLastFeverTime () {
-			Start("Lv", 9, "LastFeverPlayTime", DateTime.Now.AddHours(-1).ToString());
+			Play.MainGame("Lv", 9, "LastFeverPlayTime", DateTime.Now.AddHours(-1).ToString());
 			Assert.False(Data.HomelessFeverFlg);
 			Data.ExpAdd(2, 4, true);
 			Assert.Equal(4 * Data.EnemyFeverExp, PlayerPrefs.GetInt("Exp"));
@@ -276,7 +258,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void DataManager_NewRoundAfterTheEnding () {
-			Start("EndingStat", 2, "Lv", 14, "Exp", 30, "CharacterID", "015", "EatEnemy002", 7, "Round", 1, "EvolutionType15", 1);
+			Play.MainGame("EndingStat", 2, "Lv", 14, "Exp", 30, "CharacterID", "015", "EatEnemy002", 7, "Round", 1, "EvolutionType15", 1);
 			Assert.Equal(1, PlayerPrefs.GetInt("Lv"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Exp"));
 			Assert.Equal("001", Data.CharaSerifArrayID);

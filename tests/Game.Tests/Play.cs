@@ -1,4 +1,5 @@
 // Test helper: a fresh game (engine reset, server stand-in answering) started at a level, quiet.
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,6 +19,20 @@ namespace Game.Tests {
 			}
 			Host.LoadLevel(level);
 			Host.Frame();
+		}
+		/// <summary>MainGame with today's fortune already seen, so it does not leave for Uranai.</summary>
+		public static void MainGame (params object[] prefs) {
+			Level("MainGame", new object[] { "BonusNext", DateTime.Now.ToString("yyyyMMdd") }.Concat(prefs).ToArray());
+			Wait(0.1f);
+		}
+		/// <summary>Runs frames (up to the limit) until the condition holds.</summary>
+		public static bool Until (Func<bool> done, float limit = 30f) {
+			for (float t = 0; t < limit && !done(); t += Time.deltaTime) Host.Frame();
+			return done();
+		}
+		/// <summary>One of the example's commands, e.g. "click 320 480".</summary>
+		public static void Do (FormattableString command) {
+			Example.Program.Command(FormattableString.Invariant(command).Split(' '));
 		}
 		public static void Tap (string obj, string method, object arg = null) {
 			GameObject.Find(obj).SendMessage(method, arg);

@@ -9,31 +9,12 @@ using Xunit;
 namespace Game.Tests {
 	public class WindowsTests {
 		static string Today { get { return DateTime.Now.ToString("yyyyMMdd"); } }
-		/// <summary>MainGame with today's fortune already seen.</summary>
-		static void Start (params object[] prefs) {
-			Play.Level("MainGame", new object[] { "BonusNext", Today }.Concat(prefs).ToArray());
-			Play.Wait(0.1f);
-		}
 		static UIController UI { get { return GameObject.Find("UIController").GetComponent<UIController>(); } }
 		static MainController Main { get { return UI.MainController; } }
-		static bool Until (Func<bool> done, float limit) {
-			for (float t = 0; t < limit && !done(); t += Time.deltaTime) Host.Frame();
-			return done();
-		}
-		static void Drag (float x, float y, float toY) {
-			Input.SetMouse(x, y, true, true);
-			Host.Frame();
-			for (int i = 1; i <= 10; i++) {
-				Input.SetMouse(x, y + (toY - y) * i / 10f, false, true);
-				Host.Frame();
-			}
-			Input.SetMouse(x, toY, false, false);
-			Host.Frame();
-		}
 
 		[Fact]
 		public void Windows_MenuAndShareCloseAfterActiveClosesec_HelpAndMoviesLeave_MusicSettingKept () {
-			Start("ActiveClosesec", 1f);
+			Play.MainGame("ActiveClosesec", 1f);
 			UIController ui = UI;
 			MainController main = Main;
 			Play.Tap("UIController", "UIBtnPush", "Menu");
@@ -73,7 +54,7 @@ namespace Game.Tests {
 			Assert.Equal(2, PlayerPrefs.GetInt("BgmSetting"));
 
 			// saved 2: the next press turns it on; a movie button leaves and saves 1
-			Start("BgmSetting", 2);
+			Play.MainGame("BgmSetting", 2);
 			main = Main;
 			Play.Tap("UIController", "UIBtnPush", "bgm");
 			Assert.False(Singleton<SoundManager>.Instance.bgm_mute);
@@ -87,7 +68,7 @@ namespace Game.Tests {
 		public void CPIView_OpensTheOfferWallOfCpiAdMode () {
 			string android = "Android: com.app.ralbedor.shinrun.AdcropsCustomizeDemoActivity.adcrops()";
 			for (int mode = 0; mode <= 3; mode++) {
-				Start("CpiAdMode", mode);
+				Play.MainGame("CpiAdMode", mode);
 				int walls = IMobileSdkAdsUnityPlugin.Shown.Count;
 				Play.Tap("UIController", "UIBtnPush", "CPIView");
 				Assert.Equal(mode == 0, Play.Logged(android));
@@ -99,7 +80,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void Zukan_UnlockedIconsDetailLinesAnimationPagesAndLocks () {
-			Start("EvolutionType2", 1, "EvolutionType12", 1, "Oitati", 1);
+			Play.MainGame("EvolutionType2", 1, "EvolutionType12", 1, "Oitati", 1);
 			UIController ui = UI;
 			Play.Tap("UIController", "UIBtnPush", "Menu");
 			Play.Tap("UIController", "UIBtnPush", "Zukan");
@@ -168,7 +149,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void ZukanEvoList_ShowsTheUnlockedAndItsDragStaysInBounds () {
-			Start("EvolutionType5", 1, "IconAdMode", 2);
+			Play.MainGame("EvolutionType5", 1, "IconAdMode", 2);
 			UIController ui = UI;
 			Play.Tap("UIController", "ZukanEvoListView");
 			Assert.True(ui.UIWindow[4].activeSelf);
@@ -178,11 +159,11 @@ namespace Game.Tests {
 			Assert.NotEqual("zukan_icn4", ui.DetailIconList2[4].spriteName);
 
 			Transform list = GameObject.Find("ZukanEvoList").transform;
-			Drag(320, 100, 160);
+			Play.Do($"drag 320 100 320 160");
 			Assert.Equal(new Vector3(320, 160, -1), list.localPosition);
-			Drag(320, 160, 900);
+			Play.Do($"drag 320 160 320 900");
 			Assert.Equal(299, list.localPosition.y);
-			Drag(320, 299, -600);
+			Play.Do($"drag 320 299 320 -600");
 			Assert.Equal(new Vector3(320, -97, -1), list.localPosition);
 
 			Play.Tap("UIController", "CloseView", "EvoClose");
@@ -225,7 +206,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void Share_FirstOfTheDayGivesTheBonus_TheServerTextGoesEscapedIntoTheTweet_FortuneSharesSendItsNumber () {
-			Start("CharacterID", "003");
+			Play.MainGame("CharacterID", "003");
 			DataManager data = GameObject.Find("DataManager").GetComponent<DataManager>();
 			Play.Tap("UIController", "UIBtnPush", "Twitter");
 			Play.Tap("TwitterBtn", "sendTwitter", "twitter");
@@ -265,7 +246,7 @@ namespace Game.Tests {
 		public void IconAd_PlacedFromAdIconBase2ByIconAdMode_HiddenAndShownWithTheMenu () {
 			// AdIconBase2: x 520 to 620, y 830 to 930 on a 640x960 screen
 			object[] prefs = { "DpiRatio", 1.5f, "Device", "Mobile", "ActiveClosesec", 0f };
-			Start(prefs.Concat(new object[] { "IconAdMode", 1 }).ToArray());
+			Play.MainGame(prefs.Concat(new object[] { "IconAdMode", 1 }).ToArray());
 			iMobile.AdView view = iMobile.Views[Main.adimobileicon.adViewAndroidId];
 			Assert.Equal("imobicon", Main.TargetIconBase.tag);
 			Assert.Equal(new[] { 780, 45, 150, 150 }, new[] { view.left, view.top, view.width, view.height });
@@ -275,7 +256,7 @@ namespace Game.Tests {
 			Play.Tap("UIController", "CloseView", "menu");
 			Assert.True(view.shown);
 
-			Start(prefs.Concat(new object[] { "IconAdMode", 2 }).ToArray());
+			Play.MainGame(prefs.Concat(new object[] { "IconAdMode", 2 }).ToArray());
 			WebViewObject web = GameObject.Find("webViewObjectIcon").GetComponent<WebViewObject>();
 			Assert.Equal("webicon", Main.TargetIconBase.tag);
 			Assert.EndsWith("&device=Mobile&iconsize=150", web.url);
@@ -292,7 +273,7 @@ namespace Game.Tests {
 			// 0: the nend icon; 3: one of the three at random; any other: the nend icon
 			foreach (int mode in new[] { 0, 3, 4 }) {
 				int views = iMobile.Views.Count;
-				Start("IconAdMode", mode);
+				Play.MainGame("IconAdMode", mode);
 				string tag = Main.TargetIconBase.tag;
 				Assert.Contains(tag, mode == 0 ? new[] { "AdIcon" } : mode == 3 ? new[] { "Adicon2", "imobicon", "webicon" } : new[] { "Adicon2" });
 				Assert.Equal(tag == "imobicon" ? views + 1 : views, iMobile.Views.Count);
@@ -303,7 +284,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void BackKey_ShowsTheWallOnAndroidOnly () {
-			Start();
+			Play.MainGame();
 			int walls = IMobileSdkAdsUnityPlugin.Shown.Count;
 			Input.SetKey(KeyCode.Escape);
 			Host.Frame();
@@ -318,7 +299,7 @@ namespace Game.Tests {
 		[Fact]
 		public void FeverAd_BigBannerOrAdViewAfterBigBanasec_OrTheInterstitial () {
 			for (int mode = 0; mode <= 2; mode++) {
-				Start("FeverAdMode", mode, "BigBanasec", 2f, "version", "103");
+				Play.MainGame("FeverAdMode", mode, "BigBanasec", 2f, "version", "103");
 				MainController main = Main;
 				Play.Tap("UIController", "UIBtnPush", "Fever");
 				FeverController fever = GameObject.Find("Fever").GetComponent<FeverController>();
@@ -329,7 +310,7 @@ namespace Game.Tests {
 				Assert.Equal(mode == 2, fever.FeverAdObj.activeSelf);
 				int shown = IMobileSdkAdsUnityPlugin.Shown.Count;
 				// the round ends: the end message, then the ad
-				Assert.True(Until(() => Play.Logged("nend === 300 250 show") || IMobileSdkAdsUnityPlugin.Shown.Count > shown, 40f));
+				Assert.True(Play.Until(() => Play.Logged("nend === 300 250 show") || IMobileSdkAdsUnityPlugin.Shown.Count > shown, 40f));
 				Assert.False(main.nendAdIconFever.shown);
 				if (mode == 1) {
 					Assert.Equal("YOUR_INTERSTITIAL_SPOT_ID", IMobileSdkAdsUnityPlugin.Shown.Last());
