@@ -6,10 +6,8 @@ using UnityEngine;
 /// <summary>Tells whether a package is installed: only those the host or a test puts in Installed.</summary>
 public class InstallCheckPlugin : MonoBehaviour {
 	public static readonly HashSet<string> Installed = new HashSet<string>();
-	public string lastAsked;
 
 	public bool isInstalled (string package) {
-		lastAsked = package;
 		bool installed = package != null && Installed.Contains(package);
 		Debug.Log("[install check] " + package + " installed: " + installed);
 		return installed;

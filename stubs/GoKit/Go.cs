@@ -13,8 +13,7 @@ public class Go : MonoBehaviour {
 	readonly List<GoTween> tweens = new List<GoTween>();
 
 	public static GoTween to (Transform target, float duration, GoTweenConfig config) {
-		// A host reset forgets the scene's objects without destroying them, hence the Find.
-		if (instance == null || GameObject.Find("GoKit") != instance.gameObject) {
+		if (instance == null) {
 			GameObject go = new GameObject("GoKit");
 			DontDestroyOnLoad(go);
 			instance = go.AddComponent<Go>();

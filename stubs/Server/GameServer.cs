@@ -106,9 +106,7 @@ namespace Stubs {
 					int count;
 					if (headers.TryGetValue("Content-Length", out length) && int.TryParse(length, out count) && count > 0)
 						body = ReadBytes(stream, count);
-					string contentType;
-					headers.TryGetValue("Content-Type", out contentType);
-					byte[] answer = Answer(requestLine, contentType, body);
+					byte[] answer = Answer(requestLine, body);
 					stream.Write(answer, 0, answer.Length);
 					stream.Flush();
 				}
@@ -117,7 +115,7 @@ namespace Stubs {
 			}
 		}
 
-		byte[] Answer(string requestLine, string contentType, byte[] body) {
+		byte[] Answer(string requestLine, byte[] body) {
 			string[] parts = requestLine.Split(' ');
 			string target = parts.Length > 1 ? parts[1] : "/";
 			string path = target;
@@ -132,14 +130,14 @@ namespace Stubs {
 			if (path.EndsWith("settings.php"))
 				return Response("200 OK", "text/xml; charset=utf-8", SettingsXml);
 			if (path.EndsWith("update.php")) {
-				Dictionary<string, string> form = ParseForm(contentType, body);
+				Dictionary<string, string> form = ParseForm(body);
 				lock (gate)
 					updateForms.Add(form);
 				Console.WriteLine("GameServer: update.php " + FormText(form));
 				return Response("200 OK", "text/plain; charset=utf-8", "OK");
 			}
 			if (path.EndsWith("twitter/str_android.php")) {
-				Dictionary<string, string> form = ParseForm(contentType, body);
+				Dictionary<string, string> form = ParseForm(body);
 				lock (gate)
 					shareForms.Add(form);
 				return Response("200 OK", "text/plain; charset=utf-8", ShareText(form));
@@ -167,25 +165,10 @@ namespace Stubs {
 			return string.Join(" ", fields);
 		}
 
-		/// <summary>Reads url-encoded fields, or the fields of a multipart/form-data body.</summary>
-		static Dictionary<string, string> ParseForm(string contentType, byte[] body) {
+		/// <summary>Reads the url-encoded fields that WWW posts.</summary>
+		static Dictionary<string, string> ParseForm(byte[] body) {
 			Dictionary<string, string> form = new Dictionary<string, string>();
 			string text = Encoding.UTF8.GetString(body);
-			if (contentType != null && contentType.StartsWith("multipart/form-data")) {
-				string boundary = contentType.Substring(contentType.IndexOf("boundary=") + 9).Trim('"');
-				foreach (string part in text.Split("--" + boundary)) {
-					int split = part.IndexOf("\r\n\r\n");
-					int name = part.IndexOf("name=");
-					if (split < 0 || name < 0 || name > split)
-						continue;
-					string key = part.Substring(name + 5).Split(';', '\r')[0].Trim('"');
-					string value = part.Substring(split + 4);
-					if (value.EndsWith("\r\n"))
-						value = value.Substring(0, value.Length - 2);
-					form[key] = value;
-				}
-				return form;
-			}
 			foreach (string pair in text.Split('&')) {
 				if (pair == "")
 					continue;

@@ -9,7 +9,6 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
 
 	public tk2dSpriteAnimationClip CurrentClip { get; private set; }
-	public int CurrentFrame { get; private set; }
 	public bool Playing { get; private set; }
 
 	float clipTime;	// frames played since the clip started, counted in frames
@@ -79,7 +78,6 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 		int id = playId;
 		tk2dSpriteAnimationClip clip = CurrentClip;
 		tk2dSpriteAnimationFrame f = clip.GetFrame(frame);
-		CurrentFrame = frame;
 		if (f == null) return true;
 		if (!string.IsNullOrEmpty(f.spriteName)) Sprite.SetSprite(f.spriteName);
 		if (!string.IsNullOrEmpty(f.eventInfo) && AnimationEventTriggered != null) AnimationEventTriggered(this, clip, frame);
