@@ -176,9 +176,7 @@ namespace Example {
 		/// <summary>Fills the prefab copy's inspector references, the placeholders made its children.</summary>
 		static void FillIn (GameObject go) {
 			HashSet<GameObject> before = new HashSet<GameObject>(Host.All());
-			foreach (Component c in go.GetComponents()) {
-				if (c.GetType().Assembly != typeof(GameObject).Assembly) Fill(c);
-			}
+			FillScripts(go);
 			foreach (GameObject p in Host.All().ToArray()) {
 				if (!before.Contains(p) && p.transform.parent == null) p.transform.parent = go.transform;
 			}
