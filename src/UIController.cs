@@ -69,6 +69,7 @@ public class UIController : MonoBehaviour {
 		// starts with music on.
 		if(PlayerPrefs.GetInt("BgmSetting") == 2){
 			SoundSetting = true;
+			Singleton<SoundManager>.Instance.bgm_mute = SoundSetting ? true : false;
 		}
 			UIpos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*0.5f,Screen.height));
 			UIposBottom = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width*0.5f,0));

@@ -53,9 +53,10 @@ namespace Game.Tests {
 			Assert.Equal("Tutorial", Host.LoadedLevel);
 			Assert.Equal(2, PlayerPrefs.GetInt("BgmSetting"));
 
-			// saved 2: the next press turns it on; a movie button leaves and saves 1
+			// saved 2: muted on load, the next press turns it on; a movie button leaves and saves 1
 			Play.MainGame("BgmSetting", 2);
 			main = Main;
+			Assert.True(Singleton<SoundManager>.Instance.bgm_mute);
 			Play.Tap("UIController", "UIBtnPush", "bgm");
 			Assert.False(Singleton<SoundManager>.Instance.bgm_mute);
 			Play.Tap("UIController", "moviePush", "Oitach");
