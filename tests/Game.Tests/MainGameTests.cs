@@ -8,7 +8,6 @@ using Xunit;
 namespace Game.Tests {
 	public class MainGameTests {
 		static DataManager Data { get { return GameObject.Find("DataManager").GetComponent<DataManager>(); } }
-		static UIController UI { get { return GameObject.Find("UIController").GetComponent<UIController>(); } }
 		static GameObject[] Enemies () {
 			return new[] { "001", "002", "003" }.SelectMany(t => GameObject.FindGameObjectsWithTag("EnemyType" + t)).ToArray();
 		}
@@ -80,9 +79,9 @@ namespace Game.Tests {
 			Assert.Equal("002", PlayerPrefs.GetString("CharacterID"));
 			Assert.Equal(1, PlayerPrefs.GetInt("EvolutionType2"));
 			// play stops: UI hidden, field emptied, the old character frozen
-			Assert.False(UI.NowPlay);
-			Assert.False(UI.UI.activeSelf);
-			Assert.False(UI.UIBottom.activeSelf);
+			Assert.False(Play.UI.NowPlay);
+			Assert.False(Play.UI.UI.activeSelf);
+			Assert.False(Play.UI.UIBottom.activeSelf);
 			Assert.False(old.GetComponent<tk2dSpriteAnimator>().Playing);
 			Assert.False(old.GetComponent<Character>().attacpoint.collider.enabled);
 			Host.Frame();
@@ -103,8 +102,8 @@ namespace Game.Tests {
 			Play.Tap("Change", "ChangeCloseBtn");
 			Host.Frame();
 			Assert.True(GameObject.Find("Change") == null);
-			Assert.True(UI.NowPlay);
-			Assert.True(UI.UI.activeSelf && UI.UIBottom.activeSelf);
+			Assert.True(Play.UI.NowPlay);
+			Assert.True(Play.UI.UI.activeSelf && Play.UI.UIBottom.activeSelf);
 			Assert.Equal(9, Enemies().Length);
 			Assert.Equal("MainGame", Host.LoadedLevel);
 			Assert.True(Play.Logged("audio: play BGM9"));
@@ -144,7 +143,7 @@ namespace Game.Tests {
 			FeverController fever = GameObject.Find("Fever").GetComponent<FeverController>();
 			Assert.Equal(1, PlayerPrefs.GetInt("FeverCnt"));
 			Assert.Empty(Enemies());
-			Assert.False(UI.NowPlay);
+			Assert.False(Play.UI.NowPlay);
 			Assert.False(chara.renderer.enabled);
 			Assert.False(chara.GetComponent<Character>().attacpoint.collider.enabled);
 			Assert.True(GameObject.FindGameObjectWithTag("HeaderBar") == null && GameObject.Find("Heart") == null && GameObject.Find("UIBottom") == null);
@@ -197,7 +196,7 @@ namespace Game.Tests {
 			Assert.Equal(15, PlayerPrefs.GetInt("Exp"));
 			Assert.Equal(1, PlayerPrefs.GetInt("EatEnemy002"));
 			Assert.True(PlayerPrefs.HasKey("LastFeverPlayTime"));
-			Assert.True(UI.NowPlay);
+			Assert.True(Play.UI.NowPlay);
 			Assert.True(GameObject.FindGameObjectWithTag("HeaderBar") != null && GameObject.Find("Heart") != null && GameObject.Find("UIBottom") != null);
 			Assert.True(chara.renderer.enabled);
 			Assert.True(chara.GetComponent<Character>().attacpoint.collider.enabled);

@@ -38,6 +38,7 @@ namespace Game.Tests {
 			GameObject.Find(obj).SendMessage(method, arg);
 			Host.Frame();
 		}
+		public static UIController UI { get { return GameObject.Find("UIController").GetComponent<UIController>(); } }
 		public static bool Logged (string text) { return Host.Log.Any(l => l.Contains(text)); }
 		public static void Wait (float seconds) { Host.Run(seconds); }
 	}

@@ -9,13 +9,12 @@ using Xunit;
 namespace Game.Tests {
 	public class WindowsTests {
 		static string Today { get { return DateTime.Now.ToString("yyyyMMdd"); } }
-		static UIController UI { get { return GameObject.Find("UIController").GetComponent<UIController>(); } }
-		static MainController Main { get { return UI.MainController; } }
+		static MainController Main { get { return Play.UI.MainController; } }
 
 		[Fact]
 		public void Windows_MenuAndShareCloseAfterActiveClosesec_HelpAndMoviesLeave_MusicSettingKept () {
 			Play.MainGame("ActiveClosesec", 1f);
-			UIController ui = UI;
+			UIController ui = Play.UI;
 			MainController main = Main;
 			Play.Tap("UIController", "UIBtnPush", "Menu");
 			Assert.False(ui.NowPlay);
@@ -74,7 +73,7 @@ namespace Game.Tests {
 				Play.Tap("UIController", "UIBtnPush", "CPIView");
 				Assert.Equal(mode == 0, Play.Logged(android));
 				Assert.Equal(mode == 1 ? walls + 1 : walls, IMobileSdkAdsUnityPlugin.Shown.Count);
-				Assert.Equal(mode == 2 ? 1 : 0, UI.GameFeatObserver.loads);
+				Assert.Equal(mode == 2 ? 1 : 0, Play.UI.GameFeatObserver.loads);
 			}
 			Assert.Equal("YOUR_WALL_SPOT_ID", IMobileSdkAdsUnityPlugin.Shown.Last());
 		}
@@ -82,7 +81,7 @@ namespace Game.Tests {
 		[Fact]
 		public void Zukan_UnlockedIconsDetailLinesAnimationPagesAndLocks () {
 			Play.MainGame("EvolutionType2", 1, "EvolutionType12", 1, "Oitati", 1);
-			UIController ui = UI;
+			UIController ui = Play.UI;
 			Play.Tap("UIController", "UIBtnPush", "Menu");
 			Play.Tap("UIController", "UIBtnPush", "Zukan");
 			Assert.False(ui.UIWindow[0].activeSelf);
@@ -151,7 +150,7 @@ namespace Game.Tests {
 		[Fact]
 		public void ZukanEvoList_ShowsTheUnlockedAndItsDragStaysInBounds () {
 			Play.MainGame("EvolutionType5", 1, "IconAdMode", 2);
-			UIController ui = UI;
+			UIController ui = Play.UI;
 			Play.Tap("UIController", "ZukanEvoListView");
 			Assert.True(ui.UIWindow[4].activeSelf);
 			Assert.False(ui.UIWindow[2].activeSelf);
@@ -306,7 +305,7 @@ namespace Game.Tests {
 				FeverController fever = GameObject.Find("Fever").GetComponent<FeverController>();
 				Assert.False(main.nendAdBanner.shown);
 				Assert.True(main.nendAdBanner2.shown && main.nendAdIconFever.shown);
-				Assert.True(UI.FerverIconFrame[0].renderer.enabled);
+				Assert.True(Play.UI.FerverIconFrame[0].renderer.enabled);
 				Assert.Equal(mode == 0, main.nendAdBigBanner2.GetComponent<NendAdBanner>() != null);
 				Assert.Equal(mode == 2, fever.FeverAdObj.activeSelf);
 				int shown = IMobileSdkAdsUnityPlugin.Shown.Count;
