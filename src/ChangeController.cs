@@ -32,6 +32,7 @@ public class ChangeController : MonoBehaviour
 	public tk2dSprite Bg;
 	private bool BgStart=false;
 	private bool BgAlphaStart=false;
+	private bool LightAlphaStart=false;
 
 	public tk2dSpriteAnimator ChangeAnimation;
 	public GameObject ChangeAnimationObj;
@@ -62,26 +63,29 @@ public class ChangeController : MonoBehaviour
 
 	void Update ()
 	{
-		// This block runs every frame while flg is true, so the fade coroutines here start anew
-		// each frame until the black fade's callback clears flg.
+		// This block runs every frame while flg is true, until the black fade's callback clears flg.
 		if (flg) {
 			LightRotation.transform.eulerAngles = new Vector3(LightRotation.transform.eulerAngles.x,LightRotation.transform.eulerAngles.y,LightRotation.transform.eulerAngles.z+2);
 			Light.transform.localScale = new Vector3 (Light.transform.localScale.x+0.1f,Light.transform.localScale.y+0.1f,Light.transform.localScale.z);
 			LightRotation.transform.localScale = new Vector3 (LightRotation.transform.localScale.x+0.1f,LightRotation.transform.localScale.y+0.1f,LightRotation.transform.localScale.z);
-			StartCoroutine (GoAlpha0 (LightRotation, 1.0f, null));
-			StartCoroutine (GoAlpha0 (Light, 0.8f , null));
-			StartCoroutine (GoAlpha255 (White, 0.5f , () =>{ 
-				// The old Character is destroyed under full white, and the endpoint handler later
-				// finds a new object named "Character", so only one object may carry that name by
-				// then.
-				Destroy(Character);
-				StartCoroutine(GoAlpha255(Black,0.5f , () =>{
-					flg =false;
-					LightRotation.renderer.enabled=false;
-					Light.renderer.enabled=false;
-					White.renderer.enabled=false;
-					HandsFlg=true;}));
-			}));
+			// LightAlphaStart makes the fades start once, though this block runs every frame.
+			if(!LightAlphaStart){
+				LightAlphaStart=true;
+				StartCoroutine (GoAlpha0 (LightRotation, 1.0f, null));
+				StartCoroutine (GoAlpha0 (Light, 0.8f , null));
+				StartCoroutine (GoAlpha255 (White, 0.5f , () =>{ 
+					// The old Character is destroyed under full white, and the endpoint handler later
+					// finds a new object named "Character", so only one object may carry that name by
+					// then.
+					Destroy(Character);
+					StartCoroutine(GoAlpha255(Black,0.5f , () =>{
+						flg =false;
+						LightRotation.renderer.enabled=false;
+						Light.renderer.enabled=false;
+						White.renderer.enabled=false;
+						HandsFlg=true;}));
+				}));
+			}
 		}
 
 		if (HandsFlg) {
@@ -288,7 +292,7 @@ public class ChangeController : MonoBehaviour
 	
 	/// <summary>
 	/// Time is advanced by half of deltaTime, so a fade takes about twice sec in real time; with
-	/// sec 0.5 that is about 1 s. Alpha is sec minus elapsed, so it only starts at 1 when sec is 1.
+	/// sec 0.5 that is about 1 s. Alpha goes from about 1 down to 0.
 	/// </summary>
 	public IEnumerator GoAlpha0(tk2dSprite sprite, float sec, System.Action cb){
 		float aTime = 0;
@@ -298,7 +302,7 @@ public class ChangeController : MonoBehaviour
 				sprite.color.r,
 				sprite.color.g,
 				sprite.color.b,
-				(sec - aTime)
+				(1 - aTime / sec)
 				);
 			yield return 0;
 		}

@@ -43,9 +43,9 @@ public class Character : MonoBehaviour {
 		// CharaCterSpeed must have an entry for every level GetLv can return.
 		walkSpeed = DataManager.CharaCterSpeed [DataManager.GetLv];
 		speed = walkSpeed;
-		// LoopPlay 1 sets a fixed speed of 700, but after each attack speed returns to walkSpeed.
+		// LoopPlay 1 sets a fixed walking speed of 700, which each attack returns to.
 		if (PlayerPrefs.GetInt ("LoopPlay") == 1) {
-			speed = 700f;		
+			speed = walkSpeed = 700f;		
 		}
 	}
 	

@@ -541,13 +541,15 @@ public class FeverController : MonoBehaviour {
 		FeverEnemyObject.transform.parent = FeverEnemyEmpty.transform;
 
 		// The bubble grows from 0.1 to 0.8 scale. Its collider is enabled only when the grow
-		// finishes, so it cannot be tapped mid-grow.
+		// finishes, so it cannot be tapped mid-grow. The callback keeps this bubble, since the
+		// field holds a newer one by then.
 		FeverEnemyObject.transform.localScale = new Vector3(0.1f,0.1f,FeverEnemyObject.transform.localScale.z);
 
+		GameObject EnemyObject = FeverEnemyObject;
 		Go.to(FeverEnemyObject.transform,0.4f,new GoTweenConfig()
 			.scale(new Vector3(0.8f, 0.8f, FeverEnemyObject.transform.localScale.z), false)
 			.onComplete(c => {
-				FeverEnemyObject.collider.enabled = true;
+				EnemyObject.collider.enabled = true;
 			}));
 
 		FeverEnemyObject.name = "FeverEnemy" + DataManager.EnemyType[ID];
@@ -825,19 +827,20 @@ public class FeverController : MonoBehaviour {
 		yield return 0;
 	}
 	/// <summary>
-	/// Alpha starts near sec, not 1, and falls to 0. With sec 0.6 it starts around 0.6 and fades
-	/// out over about 1.2 seconds. The callback runs after the last step.
+	/// Alpha falls from about 1 to 0; with sec 0.6 it fades out over about 1.2 seconds. The fade
+	/// ends early once the sprite is destroyed (a popup goes with its bubble). The callback runs
+	/// after the last step.
 	/// </summary>
 	public IEnumerator EnemyGoAlpha0(tk2dSprite sprite, float sec, Action cb ) {
 
 		float aTime = 0;
 
-		while ( aTime < sec ) {
+		while ( aTime < sec && sprite != null ) {
 
 			aTime += Time.deltaTime/2;
 
 		
-			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+			sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, 1-aTime/sec);
 
 			
 			yield return 0;

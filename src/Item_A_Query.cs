@@ -17,7 +17,10 @@ public class Item_A_Query : MonoBehaviour {
 
 	private SimpleSQLManager dbManager;
 
-	void Start()
+	/// <summary>
+	/// Drops the table itself. The next query method recreates it empty through CreateTableQuery.
+	/// </summary>
+	public void DBdel()
 	{
 		string query = "Drop Table Item_A";
 		dbManager.Execute(query);

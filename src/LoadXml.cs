@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
+using System.Globalization;
 
 public class LoadXml : MonoBehaviour {
 	private int nendRate;
@@ -147,9 +148,9 @@ public class LoadXml : MonoBehaviour {
 		nodeListtext = doc.SelectNodes("settings/ActiveClosesec");
 		Debug.Log ("ActiveClosesec=" + nodeListtext[0].InnerText);
 		
-		// float.TryParse without a format provider uses the device culture, so a value like 1.5
-		// can parse differently on devices that use a comma as the decimal separator.
-		if(float.TryParse(nodeListtext[0].InnerText,out ActiveClosesec))
+		// Config values write a decimal such as 1.5 with a dot, so they are read with the
+		// invariant culture, not the device's.
+		if(float.TryParse(nodeListtext[0].InnerText,NumberStyles.Float,CultureInfo.InvariantCulture,out ActiveClosesec))
 		{
 			PlayerPrefs.SetFloat("ActiveClosesec",ActiveClosesec);
 		}
@@ -157,7 +158,7 @@ public class LoadXml : MonoBehaviour {
 		nodeListtext = doc.SelectNodes("settings/BigBanasec");
 		Debug.Log ("BigBanasec=" + nodeListtext[0].InnerText);
 		
-		if(float.TryParse(nodeListtext[0].InnerText,out BigBanasec))
+		if(float.TryParse(nodeListtext[0].InnerText,NumberStyles.Float,CultureInfo.InvariantCulture,out BigBanasec))
 		{
 			PlayerPrefs.SetFloat("BigBanasec",BigBanasec);
 		}

@@ -47,9 +47,9 @@ public class MainController : MonoBehaviour {
 	
 	void Update () {
 		if(Application.platform == RuntimePlatform.Android){
-			// GetKey is true on every frame the key is held, so WallShow is sent once per frame
-			// while it stays down.
-			if (Input.GetKey(KeyCode.Escape)){
+			// GetKeyDown is true only on the frame the key goes down, so WallShow is sent once per
+			// press.
+			if (Input.GetKeyDown(KeyCode.Escape)){
 				AdsImobileWall.SendMessage("WallShow");
 			}
 		}

@@ -496,8 +496,8 @@ public class Opening : MonoBehaviour {
 		//カット７
 		first.serif.SetSprite ("op_narration11");
 
-		Singleton<SoundManager>.Instance.PlaySE ("op_narration4");
-		yield return new WaitForSeconds (Singleton<SoundManager>.Instance.GetSELength ("op_narration4", 0.5f));
+		Singleton<SoundManager>.Instance.PlaySE ("op_narration11");
+		yield return new WaitForSeconds (Singleton<SoundManager>.Instance.GetSELength ("op_narration11", 0.5f));
 
 		//カット８
 		first.serif.SetSprite ("op_narration12");
@@ -567,7 +567,7 @@ public class Opening : MonoBehaviour {
 
 		first.hand.transform.position = temp;
 		first.effect_light.Stop ();
-		first.effect_light.enabled = false;
+		first.effect_light.renderer.enabled = false;
 
 		first.small_usagi.Stop ();
 		first.small_usagi.renderer.enabled = false;

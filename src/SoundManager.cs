@@ -119,7 +119,7 @@ public class SoundManager: Singleton<SoundManager> {
 		foreach (var se in se_source) {
 			if (!se.isPlaying) {
 				foreach (var item in se_list) {
-					if (item.Clip.name == arg_name) {
+					if (item.Clip != null && item.Clip.name == arg_name) {
 						se.clip = item.Clip;
 						se.Play ();
 						return;

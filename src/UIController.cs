@@ -525,8 +525,8 @@ Singleton<SoundManager>.Instance.PlaySE("evolution_voice_"+SerifStringFix+"a");
 		}else if(num == 2){
 			DetailListPage[1].SetActive(true);
 			DetailListPage[2].SetActive(false);
-			// Going back resets the locks to a fixed state, whatever the stored progress is.
-			LockObj[0].SetActive(false);
+			// Going back shows both locks again; DetailNext(2) opens them from the stored progress.
+			LockObj[0].SetActive(true);
 			LockObj[1].SetActive(true);
 		}
 	}

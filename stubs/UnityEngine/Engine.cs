@@ -77,7 +77,7 @@ namespace UnityEngine {
 		public static int touchCount { get { return touchList.Length; } }
 		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButton (int button) { return button == 0 && mouseHeld; }
-		public static bool GetKey (KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown (KeyCode key) { return keys.Contains(key); }
 
 		/// <summary>A touch begins at that screen point this frame.</summary>
 		public static void SetTouch (float x, float y) {

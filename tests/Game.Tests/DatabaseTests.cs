@@ -1,6 +1,5 @@
 // Local database (job 18): UserData_Query and Item_A_Query on a SimpleSQLManager over a real SQLite file
-// in a temp folder. Nothing in the game calls Init, so the test does it while the objects are built,
-// before the first frame runs Item_A_Query.Start (which needs dbManager and an Item_A table to drop).
+// in a temp folder. Nothing in the game calls Init, so the test does it while the objects are built.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -74,15 +73,17 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void ItemATableFromStartToDeleteAll () {
+		public void ItemATableKeepsItsRowsOverAStartUntilDbdelThenToDeleteAll () {
 			Item_A_Query items = null;
 			Host.Build(() => {
 				items = Example.Levels.Obj("Item_A_Query", typeof(Item_A_Query)).GetComponent<Item_A_Query>();
 				items.Init(db);
 			});
 			items.InsertAllQuery(new List<Item_A> { I(1, "a"), I(2, "b") });
-			Host.Frame(); // Start drops the table
-			Assert.Empty(items.GetAllDataQuery());
+			Host.Frame(); // the first frame starts the component: the stored items stay
+			Assert.Equal("a b", string.Join(" ", items.GetAllDataQuery().OrderBy(i => i.ItemID).Select(i => i.ItemName)));
+			items.DBdel();
+			Assert.ThrowsAny<Exception>(() => db.Query<Item_A>("SELECT * FROM Item_A"));
 
 			items.InsertQuery(I(1, "a"));
 			items.InsertQuery(I(1, "x"));

@@ -87,7 +87,12 @@ namespace Game.Tests {
 			Host.Frame();
 			Assert.Empty(Enemies());
 
-			ChangeController change = Show();
+			// the white, then the black, fade in once: the screen is black when the hands rise
+			ChangeController change = GameObject.Find("Change").GetComponent<ChangeController>();
+			float hands = change.Hands.transform.localPosition.y;
+			Assert.True(Play.Until(() => change.Hands.transform.localPosition.y > hands));
+			Assert.True(change.Black.color.a >= 0.99f);
+			Show();
 			GameObject chara = GameObject.Find("Character");
 			Assert.True(old == null);
 			Assert.Equal(at, chara.transform.position);
@@ -159,6 +164,7 @@ namespace Game.Tests {
 			Play.Wait(5f);
 			Assert.Equal(18, Bubbles().Length);
 			Assert.All(new[] { "001", "002", "003" }, t => Assert.Equal(6, Bubbles(t).Length));
+			Assert.All(Bubbles(), b => Assert.True(b.collider.enabled));
 			Assert.True(fever.CountTimer < 30f);
 
 			// taps: two of the first type, one of the third; a tap elsewhere scores nothing

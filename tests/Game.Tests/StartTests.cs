@@ -81,6 +81,8 @@ namespace Game.Tests {
 			Opening op = Find<Opening>();
 			Play.Wait(30);
 			Assert.False(op.description.activeSelf);
+			// cut seven: caption eleven with its own voice
+			Assert.True(Play.Logged("audio: play op_narration11"));
 			Play.Wait(30);
 			Assert.False(op.opening.activeSelf);
 			Assert.True(op.description.activeSelf);

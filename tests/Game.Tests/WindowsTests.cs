@@ -128,7 +128,7 @@ namespace Game.Tests {
 			Play.Tap("UIController", "CloseView", "DetailClose");
 			Assert.True(ui.DetailListPage[1].activeSelf);
 
-			// the movie page: Oitati opens the first lock, PrestigeCnt the second; back resets them
+			// the movie page: Oitati opens the first lock, PrestigeCnt the second; back shows them again
 			Play.Tap("UIController", "DetailNext", 2);
 			Assert.True(ui.DetailListPage[2].activeSelf);
 			Assert.False(ui.DetailListPage[1].activeSelf || ui.LockObj[0].activeSelf);
@@ -137,8 +137,14 @@ namespace Game.Tests {
 			Play.Tap("UIController", "DetailNext", 2);
 			Assert.False(ui.LockObj[1].activeSelf);
 			Play.Tap("UIController", "DetailPrev", 2);
-			Assert.True(ui.DetailListPage[1].activeSelf && ui.LockObj[1].activeSelf);
+			Assert.True(ui.DetailListPage[1].activeSelf && ui.LockObj[0].activeSelf && ui.LockObj[1].activeSelf);
 			Assert.False(ui.DetailListPage[2].activeSelf);
+			// without the first unlock, forward again: its lock stays
+			PlayerPrefs.SetInt("Oitati", 0);
+			Play.Tap("UIController", "DetailNext", 2);
+			Assert.True(ui.LockObj[0].activeSelf);
+			Assert.False(ui.LockObj[1].activeSelf);
+			Play.Tap("UIController", "DetailPrev", 2);
 			Play.Tap("UIController", "DetailPrev", 1);
 			Assert.True(ui.DetailListPage[0].activeSelf);
 
