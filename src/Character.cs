@@ -55,7 +55,7 @@ public class Character : MonoBehaviour {
 			for (int i = 0; i < Input.touchCount; i++) {
 				Touch touch = Input.touches [i];
 				if (touch.phase == TouchPhase.Began) {
-					world_pos = Camera.main.ScreenToWorldPoint ((Vector3)touch.position);
+					world_pos = Camera.main.ScreenToWorldPoint (touch.position);
 					dir = world_pos - transform.position;
 					dir.Set (dir.x, dir.y, 0);
 					dir = dir.normalized; // wvector

@@ -48,7 +48,7 @@ public class Imobileicon : MonoBehaviour {
 		top		= (int)(Screen.height * IconRatio - top);
 
 		// The icon is square, with its side taken from the rendered width.
-		iconsize= (int)(right-left);
+		iconsize= right-left;
 
 		
 		// 広告枠を作成するiconViewインスタンス オプション広告枠オブジェクトを作成

@@ -73,7 +73,7 @@ public class Opening : MonoBehaviour {
 			float interval = Singleton<SoundManager>.Instance.GetSELength("op2_narration1", 0.2f);
 			StartCoroutine(WaitMethod(interval,() => {
 				nextbtn.color = Color.white;
-				((Component) nextbtn).collider.enabled = true;
+				nextbtn.collider.enabled = true;
 			}));
 		}));
 	}
@@ -87,7 +87,7 @@ public class Opening : MonoBehaviour {
 
 		if (!next_btn_flag) {
 			nextbtn.color = Color.gray;
-			((Component) nextbtn).collider.enabled = false;
+			nextbtn.collider.enabled = false;
 
 			if (next_btn_count == 0) {
 				des_scene.text.SetSprite ("op2_narration2");
@@ -131,7 +131,7 @@ public class Opening : MonoBehaviour {
 
 			StartCoroutine(WaitMethod(interval,() => {
 				nextbtn.color = Color.white;
-				((Component) nextbtn).collider.enabled = true;
+				nextbtn.collider.enabled = true;
 			}));
 
 
@@ -164,7 +164,7 @@ public class Opening : MonoBehaviour {
 		float interval = Singleton<SoundManager>.Instance.GetSELength ("op2_narration1", 0.2f);
 		StartCoroutine (WaitMethod (interval, () => {
 			nextbtn.color = Color.white;
-			((Component)nextbtn).collider.enabled = true;
+			nextbtn.collider.enabled = true;
 		}));
 	}
 
