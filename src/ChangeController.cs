@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// Drives the evolution scene as a chain of flags set by finished coroutines: scaleaAimation sets
-/// flg, the white and black fades set HandsFlg, HandsRotationStart sets BgStart, and the animation
-/// endpoint opens the result panels.
+/// LightStart, the white and black fades set HandsFlg, HandsRotationStart sets BgStart, and the
+/// animation endpoint opens the result panels.
 /// </summary>
 public class ChangeController : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class ChangeController : MonoBehaviour
 	private int cnt=0;
 	public GameObject ChangeFast;
 
-	private bool flg = false;
+	private bool LightStart = false;
 
 
 	private bool HandsFlg = false;
@@ -63,8 +63,9 @@ public class ChangeController : MonoBehaviour
 
 	void Update ()
 	{
-		// This block runs every frame while flg is true, until the black fade's callback clears flg.
-		if (flg) {
+		// This block runs every frame while LightStart is true, until the black fade's callback
+		// clears it.
+		if (LightStart) {
 			LightRotation.transform.eulerAngles = new Vector3(LightRotation.transform.eulerAngles.x,LightRotation.transform.eulerAngles.y,LightRotation.transform.eulerAngles.z+2);
 			Light.transform.localScale = new Vector3 (Light.transform.localScale.x+0.1f,Light.transform.localScale.y+0.1f,Light.transform.localScale.z);
 			LightRotation.transform.localScale = new Vector3 (LightRotation.transform.localScale.x+0.1f,LightRotation.transform.localScale.y+0.1f,LightRotation.transform.localScale.z);
@@ -79,7 +80,7 @@ public class ChangeController : MonoBehaviour
 					// then.
 					Destroy(Character);
 					StartCoroutine(GoAlpha255(Black,0.5f , () =>{
-						flg =false;
+						LightStart =false;
 						LightRotation.renderer.enabled=false;
 						Light.renderer.enabled=false;
 						White.renderer.enabled=false;
@@ -267,7 +268,7 @@ public class ChangeController : MonoBehaviour
 
 	/// <summary>
 	/// The scale changes add up to x +1.8 and y +1.4, so Light ends larger than it began; after
-	/// that, flg begins the growth in Update.
+	/// that, LightStart begins the growth in Update.
 	/// </summary>
 	public IEnumerator scaleaAimation(){
 		Light.transform.localScale = new Vector3 (Light.transform.localScale.x + 0.5f,Light.transform.localScale.y + 0.5f,Light.transform.localScale.z);
@@ -283,7 +284,7 @@ public class ChangeController : MonoBehaviour
 		Light.transform.localScale = new Vector3 (Light.transform.localScale.x - 0.5f,Light.transform.localScale.y - 0.3f,Light.transform.localScale.z);
 		yield return new WaitForSeconds (0.3f);
 		Light.transform.localScale = new Vector3 (Light.transform.localScale.x + 1f,Light.transform.localScale.y - 0.3f,Light.transform.localScale.z);
-		flg = true;
+		LightStart = true;
 	}
 
 	void CharacterFadeIn(tk2dSprite sprite){

@@ -771,8 +771,8 @@ public class FeverController : MonoBehaviour {
 		DataManager.ExpAdd(2,FerverEnemyGetExp[2],true);
 		UIController.NowPlay = true;
 
-		GameObject CharacterretChild = Character.transform.FindChild("attack").gameObject;
-		CharacterretChild.collider.enabled = true;
+		GameObject ChildAttack = Character.transform.FindChild("attack").gameObject;
+		ChildAttack.collider.enabled = true;
 
 		Destroy(gameObject);
 

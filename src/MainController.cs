@@ -316,15 +316,15 @@ public class MainController : MonoBehaviour {
 
 		// yyyyMMdd puts year, month and day in order of weight, so numeric order matches calendar
 		// order; the default is an early date, so a first launch always qualifies.
-		long nextTime = long.Parse(DateTime.Now.ToString("yyyyMMdd"));
+		long nowTime = long.Parse(DateTime.Now.ToString("yyyyMMdd"));
 		long nextBonus = long.Parse(PlayerPrefs.GetString("BonusNext","20000101"));
 		// Equal means the bonus was already opened today; a stored later day, such as after the
 		// clock is set back, also blocks it.
-		if(nextTime <= nextBonus){
-			Debug.Log("Bonus :: dont update bonus.nowtime = "+nextTime+"/bonusnext="+nextBonus);
+		if(nowTime <= nextBonus){
+			Debug.Log("Bonus :: dont update bonus.nowtime = "+nowTime+"/bonusnext="+nextBonus);
 			return(false);
 		}
-		Debug.Log("Bonus :: update bonus.nowtime = "+nextTime+"/bonusnext="+nextBonus);
+		Debug.Log("Bonus :: update bonus.nowtime = "+nowTime+"/bonusnext="+nextBonus);
 		return(true);
 	}
 

@@ -251,7 +251,7 @@ public class Opening : MonoBehaviour {
 
 
 		//B	手がウサギを気にして、窓を交差して「フライパン」を見る
-		Vector3 temp = first.hand.transform.position;
+		Vector3 hand_temp = first.hand.transform.position;
 		// The step is a fixed share of the remaining distance, so the hand eases in and never
 		// exactly arrives; the loop ends within 100 units instead. At 60 fps each frame covers
 		// about 8% of what is left.
@@ -265,8 +265,8 @@ public class Opening : MonoBehaviour {
 		first.hand.SetSprite("op1_hand2");
 		first.show.Sprite.SetSprite("op1_bg2");
 		yield return new WaitForSeconds(0.4f);
-		while (Vector3.Distance(first.hand.transform.position, temp) >= 10.0f) {
-			Vector3 move = Vector3.MoveTowards(first.hand.transform.position, temp, Vector3.Distance(first.hand.transform.position, temp) * Time.deltaTime * 5.0f);
+		while (Vector3.Distance(first.hand.transform.position, hand_temp) >= 10.0f) {
+			Vector3 move = Vector3.MoveTowards(first.hand.transform.position, hand_temp, Vector3.Distance(first.hand.transform.position, hand_temp) * Time.deltaTime * 5.0f);
 			first.hand.transform.position = move;
 			yield return null;
 		}
@@ -469,7 +469,7 @@ public class Opening : MonoBehaviour {
 
 		// Alpha set to 0 so the later fade-in of show_bg starts from transparent.
 		first.show_bg.color = new Color (first.show_bg.color.r, first.show_bg.color.g, first.show_bg.color.b, 0);
-		first.hand.transform.position = temp;
+		first.hand.transform.position = hand_temp;
 		first.serif.renderer.enabled = false;
 		first.effect_smoke.Stop ();
 		first.effect_smoke.renderer.enabled = false;
@@ -565,7 +565,7 @@ public class Opening : MonoBehaviour {
 		first.serif.renderer.enabled = false;
 		first.hand.renderer.enabled = false;
 
-		first.hand.transform.position = temp;
+		first.hand.transform.position = hand_temp;
 		first.effect_light.Stop ();
 		first.effect_light.renderer.enabled = false;
 
