@@ -15,7 +15,7 @@ public class AdWebViewHeader : MonoBehaviour {
 	/// The view covers this object's renderer bounds.
 	/// </summary>
 	void HeaderDisp () {
-		UrlHeader = "http://backend.example/busuikusei/access_header_a.php?aid=10058&bkcolor=000000&version=103";
+		UrlHeader = "http://backend.example/busuikusei/access_header_a.php?aid=" + Constans.APPLI.AID + "&bkcolor=000000&version=" + Constans.APPLI.VERSION;
 		Debug.Log(UrlHeader);
 		webViewObjectHeader = new GameObject("webViewObjectHeader").AddComponent<WebViewObject>();
 		webViewObjectHeader.Init((msg) => {

@@ -17,10 +17,9 @@ public class LoadXml : MonoBehaviour {
 	private float BigBanasec;
 
 	/// <summary>
-	/// The version number in the request must stay in step with the "version" value saved in
-	/// LoadingXml.
+	/// The request and the "version" value saved in LoadingXml both take APPLI.VERSION.
 	/// </summary>
-	private string XMLFilePath = "http://config.example/game/settings.php?os=android&version=103";
+	private string XMLFilePath = "http://config.example/game/settings.php?os=android&version=" + Constans.APPLI.VERSION;
 	/// <summary>
 	/// With -1 minutes, a fetch is skipped only when the last fetch was less than one minute ago.
 	/// For example, with a last fetch at 12:00:30 and the time now 12:01:00, the threshold is
@@ -35,7 +34,7 @@ public class LoadXml : MonoBehaviour {
 	private void LoadingXml()
 	{
 		Debug.Log (XMLFilePath);
-		PlayerPrefs.SetString("version","103");
+		PlayerPrefs.SetString("version",Constans.APPLI.VERSION);
 
 		Debug.Log ("LoadXml:"+XMLFilePath);
 

@@ -67,7 +67,7 @@ namespace Constans
 	}
 
 	/// <summary>
-	/// AID and VERSION match the aid and version values written into the header URL.
+	/// AID and VERSION are the aid and version values written into the header URL.
 	/// </summary>
 	public class APPLI
 	{
