@@ -254,7 +254,7 @@ public class FeverController : MonoBehaviour {
 		}
 
 		// The "+" popup is placed 20 units below the bubble at z -11, so it draws in front of it.
-		GameObject ScoreColonObject = Instantiate(Resources.Load("plus"),new Vector3(EnemySprite.transform.localPosition.x+0,EnemySprite.transform.localPosition.y - 20,-11),Quaternion.identity) as GameObject;
+		GameObject ScoreColonObject = Instantiate(Resources.Load("plus"),new Vector3(EnemySprite.transform.localPosition.x,EnemySprite.transform.localPosition.y - 20,-11),Quaternion.identity) as GameObject;
 		tk2dSprite ScoreColonSprite = ScoreColonObject.GetComponent<tk2dSprite>();
 
 		tk2dSprite AddScore = ScoreColonObject.transform.Find("AddScore").GetComponent<tk2dSprite>();

@@ -442,7 +442,7 @@ ZukanDetail.SetActive(true);
 	void NextSerifTap(){
 		seriftapnum = seriftapnum+1;
 // Stops the current voice so clips never overlap.
-Singleton<SoundManager>.Instance.StopAllSE();;
+Singleton<SoundManager>.Instance.StopAllSE();
 		if(seriftapnum == 1){
 		SerifSprite.SetSprite("evolution_serif_"+SerifStringFix+"b");
 Singleton<SoundManager>.Instance.PlaySE("evolution_voice_"+SerifStringFix+"b");
